@@ -75,12 +75,10 @@ public class DroppingItem : MonoBehaviour {
 			}
 		}
 	}
-	/// <summary>
-	/// vol is not applied; the AudioSource keeps its own volume.
-	/// </summary>
 	void PlaySound(string name, float vol){
 		if(PlayerPrefs.GetInt("sound",1) == 1){
 			audio.clip = Resources.Load("Sounds/"+name, typeof(AudioClip)) as AudioClip;
+			audio.volume = vol;
 			audio.Play();
 		}
 	}
