@@ -50,8 +50,9 @@ public class BattleJobs : Play {
 		Assert.Equal(7, Life("Enemy"));
 		Assert.Equal(20, PlayerPrefs.GetInt("coins"));
 		Assert.NotNull(Find("ExplodeV(Clone)"));
-		Do("wait 0.5");
+		Do("wait 9");
 		Assert.Equal(20, PlayerPrefs.GetInt("coins"));
+		Assert.Single(Shells(2));
 	}
 
 	[Fact]

@@ -195,8 +195,11 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static int loadedLevel { get { return Engine.level; } }
-		/// <summary>Loads the level after the current frame.</summary>
-		public static void LoadLevel(int index) { Engine.levelToLoad = index; }
+		/// <summary>Loads the level after the current frame; an unknown level is logged, as Unity does.</summary>
+		public static void LoadLevel(int index) {
+			if (Engine.levels.ContainsKey(index)) Engine.levelToLoad = index;
+			else Debug.Log("Level " + index + " couldn't be loaded");
+		}
 		public static void Quit() { Engine.quit = true; }
 	}
 
