@@ -106,7 +106,7 @@ namespace UnityEngine {
 			return c;
 		}
 		static void Step(Coroutine c) {
-			if (c.owner.destroyed || !coroutines.Contains(c)) {
+			if (c.owner.destroyed) {
 				coroutines.Remove(c);
 				return;
 			}
