@@ -50,10 +50,7 @@ public static class Program {
 			case "show/1": Show(); break;
 			default: Console.WriteLine("unknown command: " + line); return;
 			}
-		} catch (ArgumentException) {
-			Console.WriteLine("unknown value in: " + line);
-			return;
-		} catch (FormatException) {
+		} catch (Exception e) when (e is ArgumentException || e is FormatException) {
 			Console.WriteLine("unknown value in: " + line);
 			return;
 		}
