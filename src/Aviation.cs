@@ -53,7 +53,7 @@ public class Aviation : MonoBehaviour {
 					// match.
 					if(transform.rotation.y > 0){
 						Quaternion ang = rocket.transform.rotation;
-						ang.y = 180;
+						ang = Quaternion.Euler(0, 180, 0) * ang;
 						rocket.transform.rotation = ang;
 					}
 					itemDropped = true;

@@ -38,6 +38,7 @@ public class DroppingItem : MonoBehaviour {
 					// z = -10 draws the explosion in front of the scene.
 					GameObject explosion_vehicle = Instantiate(Resources.Load("Explosions/ExplodeV", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, -10), Quaternion.identity) as GameObject;
 					ChangeExplosionLayer(explosion_vehicle);
+					Destroy(explosion_vehicle, 6f);
 					renderer.enabled = false;
 					collider2D.enabled = false;
 					// Destruction waits 3 s so the explosion sound can finish on this object's
@@ -49,6 +50,7 @@ public class DroppingItem : MonoBehaviour {
 					GameObject.FindObjectOfType<Gameplay>().AddDamageToPlayer(1);
 					GameObject explosion_vehicle = Instantiate(Resources.Load("Explosions/ExplodeV", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, -10), Quaternion.identity) as GameObject;
 					ChangeExplosionLayer(explosion_vehicle);
+					Destroy(explosion_vehicle, 6f);
 					renderer.enabled = false;
 					collider2D.enabled = false;
 					Object.Destroy(this.gameObject, 3f);
@@ -58,14 +60,16 @@ public class DroppingItem : MonoBehaviour {
 					Vector3 collisionPoint = new Vector3(coll.contacts[0].point.x, coll.contacts[0].point.y);
 					GameObject explosion_building = Instantiate(Resources.Load("Explosions/ExplodeB", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, -10), Quaternion.identity) as GameObject;
 					ChangeExplosionLayer(explosion_building);
+					Destroy(explosion_building, 6f);
 					renderer.enabled = false;
 					collider2D.enabled = false;
-					Object.Destroy(this.gameObject, 31f);
+					Object.Destroy(this.gameObject, 3f);
 					PlaySound("explosion2", 0.5f);
 					isUsed = true;
 				} else {
 					GameObject explosion_building = Instantiate(Resources.Load("Explosions/ExplodeB", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, -10), Quaternion.identity) as GameObject;
 					ChangeExplosionLayer(explosion_building);
+					Destroy(explosion_building, 6f);
 					renderer.enabled = false;
 					collider2D.enabled = false;
 					Object.Destroy(this.gameObject, 3f);

@@ -167,8 +167,8 @@ public class EnemyAI : MonoBehaviour
   {
     if(timeToMove)
     {
-      // The 0.1 tolerance stops the cannon hunting around the target. Inside it, no new velocity
-      // is set.
+      // The 0.1 tolerance stops the cannon hunting around the target. Inside it, the vehicle
+      // stops.
       if(Mathf.Abs(transform.position.x - nextPosition) > eps)
       {
         if(transform.position.x > nextPosition)
@@ -184,6 +184,10 @@ public class EnemyAI : MonoBehaviour
         if(curr_angle > 10.0f)
           timeToMove = false;
         
+      }
+      else
+      {
+        rigidbody2D.velocity = new Vector2(0.0f, 0.0f);
       }
     }
   }

@@ -87,8 +87,11 @@ public class BattleJobs : Play {
 	public void ComputerMovesAimsChargesAndFiresThenThePlayerPlays() {
 		Do("hold Player 1", "wait 1.5");
 		Assert.False(Get<VehicleController>("Player").fireEnabled);
-		Do("wait 7.5");
-		Assert.InRange(Find("Enemy").transform.position.x, 1.5f, 7);
+		Do("wait 3.5");
+		float x = Find("Enemy").transform.position.x;
+		Do("wait 4");
+		Assert.Equal(x, Find("Enemy").transform.position.x);
+		Assert.InRange(x, 1.5f, 7);
 		Assert.True(gameplay.enemy_power_line.fillAmount > 0.97f);
 		Assert.Single(Shells(2));
 		Do("wait 3");
