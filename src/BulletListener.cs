@@ -35,7 +35,6 @@ public class BulletListener : MonoBehaviour {
 			GetComponent<TrailRenderer>().enabled = false;
 			Gameplay gameplay = GameObject.FindGameObjectWithTag("GameController").GetComponent<Gameplay>();
 			if(coll.gameObject.layer == LayerMask.NameToLayer("Building") || coll.gameObject.layer == LayerMask.NameToLayer("BuildingPart")){
-				Vector3 collisionPoint = new Vector3(coll.contacts[0].point.x, coll.contacts[0].point.y);
 				gameplay.AddCoinsToPlayer(player_id, 10);
 				GameObject explosion_building = Instantiate(Resources.Load("Explosions/ExplodeB", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity) as GameObject;
 				Destroy(explosion_building, 6f);
@@ -50,7 +49,6 @@ public class BulletListener : MonoBehaviour {
 				ChangeExplosionLayer(explosion_vehicle);
 				PlaySound("Explosion1", 0.5f);
 			}else if(coll.gameObject.tag == "Aviation"){
-				Vector3 collPoint = new Vector3(coll.contacts[0].point.x, coll.contacts[0].point.y);
 				// Adding a Rigidbody2D lets the hit aircraft fall under gravity.
 				coll.gameObject.AddComponent<Rigidbody2D>();
 				GameObject explosion_vehicle = Instantiate(Resources.Load("Explosions/ExplodeV", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity) as GameObject;

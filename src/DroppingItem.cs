@@ -57,7 +57,6 @@ public class DroppingItem : MonoBehaviour {
 					PlaySound("explosion1", 0.5f);
 					isUsed = true;
 				} else if(coll.gameObject.layer == LayerMask.NameToLayer("Building") || coll.gameObject.layer == LayerMask.NameToLayer("BuildingPart")){
-					Vector3 collisionPoint = new Vector3(coll.contacts[0].point.x, coll.contacts[0].point.y);
 					GameObject explosion_building = Instantiate(Resources.Load("Explosions/ExplodeB", typeof(GameObject)), new Vector3(transform.position.x, transform.position.y, -10), Quaternion.identity) as GameObject;
 					ChangeExplosionLayer(explosion_building);
 					Destroy(explosion_building, 6f);

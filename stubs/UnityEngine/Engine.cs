@@ -172,9 +172,8 @@ namespace UnityEngine {
 					float bottom = Math.Max(pa.y - a.size.y / 2, pb.y - b.size.y / 2), top = Math.Min(pa.y + a.size.y / 2, pb.y + b.size.y / 2);
 					if (left >= right || bottom >= top) touching.Remove(pair);
 					else if (touching.Add(pair)) {
-						ContactPoint2D[] contact = { new ContactPoint2D { point = new Vector2((left + right) / 2, (bottom + top) / 2) } };
-						a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, contacts = contact });
-						b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject, contacts = contact });
+						a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+						b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
 					}
 				}
 			}

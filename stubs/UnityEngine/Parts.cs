@@ -18,13 +18,8 @@ namespace UnityEngine {
 		public Vector2 size = new Vector2(1, 1);
 	}
 
-	public struct ContactPoint2D {
-		public Vector2 point;
-	}
-
 	public sealed class Collision2D {
 		public GameObject gameObject;
-		public ContactPoint2D[] contacts;
 	}
 
 	public sealed class AudioClip : Object { }
