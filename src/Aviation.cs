@@ -38,12 +38,12 @@ public class Aviation : MonoBehaviour {
 				// Proximity is tested per frame within 0.05 units, so a fast aircraft can step
 				// over the window and drop nothing.
 				if (isNearPlayer(gameplay.player) || isNearPlayer(gameplay.enemy)){
-					GameObject item = (GameObject)Instantiate(Resources.Load("Other/MedKit", typeof(GameObject)), item_pos.position, Quaternion.identity);
+					Instantiate(Resources.Load("Other/MedKit", typeof(GameObject)), item_pos.position, Quaternion.identity);
 					itemDropped = true;
 				}
 			} else if(type == Type.Fighter){
 				if (isNearTarget(targetX)){
-					GameObject item = (GameObject)Instantiate(Resources.Load("Other/FighterBomb", typeof(GameObject)), item_pos.position, Quaternion.identity);
+					Instantiate(Resources.Load("Other/FighterBomb", typeof(GameObject)), item_pos.position, Quaternion.identity);
 					itemDropped = true;
 				}
 			} else if (type == Type.WarHeli){
@@ -52,9 +52,7 @@ public class Aviation : MonoBehaviour {
 					// A positive rotation y marks a mirrored aircraft, so the rocket is turned to
 					// match.
 					if(transform.rotation.y > 0){
-						Quaternion ang = rocket.transform.rotation;
-						ang = Quaternion.Euler(0, 180, 0) * ang;
-						rocket.transform.rotation = ang;
+						rocket.transform.rotation = Quaternion.Euler(0, 180, 0) * rocket.transform.rotation;
 					}
 					itemDropped = true;
 				}

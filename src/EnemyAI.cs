@@ -81,7 +81,7 @@ public class EnemyAI : MonoBehaviour
   
   bool pointInRange(float point)
   {
-    return ((moveRange.x <= point) && (point <= moveRange.y)) ? true : false;     
+    return (moveRange.x <= point) && (point <= moveRange.y);
   }
   
   Vector2 getAngle(float curAngle, float curPos)

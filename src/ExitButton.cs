@@ -36,8 +36,7 @@ public class ExitButton : MonoBehaviour
                 SA_Singleton<AndroidAdMobController>.instance.Init(MY_INTERSTETIAL_ID);
             }
             
-            int _a = UnityEngine.Random.Range(0, 7);
-            if (_a == 5) SA_Singleton<AndroidAdMobController>.instance.StartInterstitialAd();
+            if (UnityEngine.Random.Range(0, 7) == 5) SA_Singleton<AndroidAdMobController>.instance.StartInterstitialAd();
         }
 
         if (!GameBillingManagerExample.isInited)
